@@ -58,11 +58,11 @@ namespace Logic_Circuit_Designer
                     p3 = ((Poarta)leg.e.Parent).Pctlist.IndexOf(leg.e);
                     nouc.add_leg(p, p1, p2, p3);
                 }
-                // After an undo, a new edit drops the snapshots ahead of the current one. With
-                // four entries and ULIndex 1, entries 1 to 3 are removed and the new one lands at
-                // index 1.
-                if (ULIndex != UList.Count - 1)
-                    UList.RemoveRange(ULIndex, UList.Count - ULIndex);
+                // After an undo, a new edit drops the snapshots after the current one. With
+                // four entries and ULIndex 1, entries 2 and 3 are removed and the new one lands
+                // at index 2, so Undo returns to the state the edit started from.
+                if (ULIndex < UList.Count - 1)
+                    UList.RemoveRange(ULIndex + 1, UList.Count - ULIndex - 1);
                 UList.Add(nouc);
                 ULIndex = UList.Count - 1;
             }

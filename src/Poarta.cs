@@ -408,8 +408,8 @@ namespace Logic_Circuit_Designer
 
         /// <summary>
         /// Rebuilds the selected and unselected images. When x is true, it also reads the live pin
-        /// values and ends by flipping Selected twice (once here and once through the setter), so
-        /// the BackgroundImage is reassigned.
+        /// values and ends by flipping Selected twice, so the BackgroundImage is reassigned and the
+        /// selection is kept.
         /// </summary>
         public void Resetbmps(bool x)
         {
@@ -585,10 +585,13 @@ namespace Logic_Circuit_Designer
                     break;
             }
 
-            // The double toggle happens because the caller's Selected setter assigns
-            // BackgroundImage only on a change.
+            // Toggled twice because the Selected setter assigns BackgroundImage only on a
+            // change: the new images are shown and the selection stays as it was.
             if (x)
+            {
                 Selected = !Selected;
+                Selected = !Selected;
+            }
 
 
         }
