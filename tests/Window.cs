@@ -43,7 +43,38 @@ static class Window
 
     public static void Release(Control gate, int x, int y)
     {
-        typeof(Control).GetMethod("OnMouseUp", BindingFlags.Instance | BindingFlags.NonPublic)
-            .Invoke(gate, new object[] { new MouseEventArgs(MouseButtons.Left, 1, x, y, 0) });
+        Raise(gate, "OnMouseUp", new MouseEventArgs(MouseButtons.Left, 1, x, y, 0));
+    }
+
+    /// <summary>
+    /// Presses on one pin and moves straight into another.
+    /// </summary>
+    public static void Wire(Pct from, Pct to)
+    {
+        Raise(from, "OnMouseDown", new MouseEventArgs(MouseButtons.Left, 1, 3, 3, 0));
+        Raise(to, "OnMouseEnter", System.EventArgs.Empty);
+    }
+
+    static void Raise(Control c, string method, System.EventArgs e)
+    {
+        typeof(Control).GetMethod(method, BindingFlags.Instance | BindingFlags.NonPublic).Invoke(c, new object[] { e });
+    }
+
+    /// <summary>
+    /// Saves a circuit of two push buttons through an AND gate into an LED, for use as a module.
+    /// </summary>
+    public static string AndModule()
+    {
+        ControlCircuit c = new LCD().Current;
+        c.Createprt(0, 0, (int)Tipuri.BUT, 0, "a");
+        c.Createprt(0, 60, (int)Tipuri.BUT, 0, "b");
+        c.Createprt(100, 0, (int)Tipuri.AND, 2, "");
+        c.Createprt(200, 0, (int)Tipuri.LED, 0, "y");
+        Wire(c.GetPctbyindex(0, 0), c.GetPctbyindex(2, 0));
+        Wire(c.GetPctbyindex(1, 0), c.GetPctbyindex(2, 1));
+        Wire(c.GetPctbyindex(2, 2), c.GetPctbyindex(3, 0));
+        string file = System.IO.Path.Combine(System.IO.Path.GetTempPath(), "and.circuit");
+        c.SaveAs(file);
+        return file;
     }
 }
