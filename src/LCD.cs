@@ -39,7 +39,7 @@ namespace Logic_Circuit_Designer
 
             ToolStripMenuItem edit = new ToolStripMenuItem("&Edit");
             Command(edit.DropDownItems, "Select &all", null, c => { c.Prt_ModSel(true); c.Leg_ModSel(true); });
-            Command(edit.DropDownItems, "&Rename", null, c => { c.ChangeName(name.Text); c.modified = true; });
+            Change(edit.DropDownItems, "&Rename", null, c => c.ChangeName(name.Text));
             menu.Items.Add(edit);
 
             ToolStripMenuItem simulation = new ToolStripMenuItem("&Simulation");
@@ -78,15 +78,15 @@ namespace Logic_Circuit_Designer
             ToolStrip tools = new ToolStrip();
             Command(tools.Items, "Undo", Properties.Resources.Undo, c => c.Undo());
             Command(tools.Items, "Redo", Properties.Resources.redo, c => c.Redo());
-            Command(tools.Items, "Delete", Properties.Resources.delete, c => { c.Prt_DeleteSelected(true); c.Leg_DeleteSelected(true); c.modified = true; });
-            Command(tools.Items, "Crop", Properties.Resources.crop, c => { c.Prt_DeleteSelected(false); c.modified = true; });
+            Change(tools.Items, "Delete", Properties.Resources.delete, c => { c.Prt_DeleteSelected(true); c.Leg_DeleteSelected(true); });
+            Change(tools.Items, "Crop", Properties.Resources.crop, c => c.Prt_DeleteSelected(false));
             Command(tools.Items, "Invert", Properties.Resources.inv, c => { c.Prt_InvertSel(); c.Leg_InvertSel(); });
-            Command(tools.Items, "Left", Properties.Resources.left, c => { c.AllignLefts(); c.modified = true; });
-            Command(tools.Items, "Right", Properties.Resources.right, c => { c.AllignRights(); c.modified = true; });
-            Command(tools.Items, "Top", Properties.Resources.top, c => { c.AllignTops(); c.modified = true; });
-            Command(tools.Items, "Bottom", Properties.Resources.bottom, c => { c.AllignBottoms(); c.modified = true; });
-            Command(tools.Items, "V. centers", Properties.Resources.vcer, c => { c.AllignVCenters(); c.modified = true; });
-            Command(tools.Items, "H. centers", Properties.Resources.hcer, c => { c.AllignHCenters(); c.modified = true; });
+            Change(tools.Items, "Left", Properties.Resources.left, c => c.AllignLefts());
+            Change(tools.Items, "Right", Properties.Resources.right, c => c.AllignRights());
+            Change(tools.Items, "Top", Properties.Resources.top, c => c.AllignTops());
+            Change(tools.Items, "Bottom", Properties.Resources.bottom, c => c.AllignBottoms());
+            Change(tools.Items, "V. centers", Properties.Resources.vcer, c => c.AllignVCenters());
+            Change(tools.Items, "H. centers", Properties.Resources.hcer, c => c.AllignHCenters());
 
             Controls.Add(tabs);
             Controls.Add(tools);
@@ -111,11 +111,24 @@ namespace Logic_Circuit_Designer
         /// <summary>
         /// Adds an item that runs act on the current circuit; it does nothing while no tab is open.
         /// </summary>
-        ToolStripItem Command(ToolStripItemCollection items, string text, Image image, Action<ControlCircuit> act)
+        void Command(ToolStripItemCollection items, string text, Image image, Action<ControlCircuit> act)
         {
-            return items.Add(text, image, delegate
+            items.Add(text, image, delegate
             {
-                if (Current != null) act(Current);
+                ControlCircuit c = Current;
+                if (c != null) act(c);
+            });
+        }
+
+        /// <summary>
+        /// A command that changes the circuit: setting modified after it makes it an undo step.
+        /// </summary>
+        void Change(ToolStripItemCollection items, string text, Image image, Action<ControlCircuit> act)
+        {
+            Command(items, text, image, c =>
+            {
+                act(c);
+                c.modified = true;
             });
         }
 
@@ -133,11 +146,17 @@ namespace Logic_Circuit_Designer
 
         void PlaceModule(ControlCircuit c)
         {
-            OpenFileDialog od = new OpenFileDialog();
-            od.Filter = Filter;
-            if (od.ShowDialog() == DialogResult.OK)
-                Place(c, Tipuri.MOD, od.FileName);
-            od.Dispose();
+            string file = Ask(new OpenFileDialog(), Filter);
+            if (file != null) Place(c, Tipuri.MOD, file);
+        }
+
+        static string Ask(FileDialog d, string filter)
+        //the file the user picks, or null
+        {
+            d.Filter = filter;
+            string file = d.ShowDialog() == DialogResult.OK ? d.FileName : null;
+            d.Dispose();
+            return file;
         }
 
         internal ControlCircuit NewCircuit()
@@ -157,11 +176,8 @@ namespace Logic_Circuit_Designer
 
         void Open()
         {
-            OpenFileDialog od = new OpenFileDialog();
-            od.Filter = Filter;
-            if (od.ShowDialog() == DialogResult.OK)
-                Open(od.FileName);
-            od.Dispose();
+            string file = Ask(new OpenFileDialog(), Filter);
+            if (file != null) Open(file);
         }
 
         internal ControlCircuit Open(string FileName)
@@ -189,12 +205,8 @@ namespace Logic_Circuit_Designer
 
         void SaveAs(ControlCircuit c)
         {
-            SaveFileDialog sd = new SaveFileDialog();
-            sd.Filter = Filter;
-            sd.DefaultExt = "circuit";
-            if (sd.ShowDialog() == DialogResult.OK)
-                c.SaveAs(sd.FileName);
-            sd.Dispose();
+            string file = Ask(new SaveFileDialog(), Filter);
+            if (file != null) c.SaveAs(file);
         }
 
         void CloseCircuit(ControlCircuit c)
@@ -227,12 +239,8 @@ namespace Logic_Circuit_Designer
 
         void ExportImage(ControlCircuit c)
         {
-            SaveFileDialog sd = new SaveFileDialog();
-            sd.Filter = "PNG images(*.png)|*.png";
-            sd.DefaultExt = "png";
-            if (sd.ShowDialog() == DialogResult.OK)
-                Picture(c).Save(sd.FileName, System.Drawing.Imaging.ImageFormat.Png);
-            sd.Dispose();
+            string file = Ask(new SaveFileDialog(), "PNG images(*.png)|*.png");
+            if (file != null) Picture(c).Save(file, System.Drawing.Imaging.ImageFormat.Png);
         }
 
         internal static Bitmap Picture(ControlCircuit c)
