@@ -312,7 +312,6 @@ namespace Logic_Circuit_Designer
                     modified = true;
                     tmp_leg = new legatura();
                 }
-                modified = true;
                 ReDrawlines();
             }
         }
@@ -398,6 +397,7 @@ namespace Logic_Circuit_Designer
             foreach (Poarta p in Gatelist)
             {
                 if (p.tip == 13) p.t.Dispose();
+                p.Dispose();
             }
             Gatelist.Clear();
             this.Controls.Clear();
@@ -563,8 +563,14 @@ namespace Logic_Circuit_Designer
             System.Runtime.Serialization.Formatters.Binary.BinaryFormatter bf = new System.Runtime.Serialization.Formatters.Binary.BinaryFormatter();
             // The binder limits which types the file may create during deserialization.
             bf.Binder = new CircuitBinder();
-            sav1 = (Circuit_sav)bf.Deserialize(fr);
-            fr.Close(); fr.Dispose();
+            try
+            {
+                sav1 = (Circuit_sav)bf.Deserialize(fr);
+            }
+            finally
+            {
+                fr.Close(); fr.Dispose();
+            }
             Prt_DeleteAll();
             Leg_DeleteAll();
             this.Controls.Clear();
@@ -730,7 +736,7 @@ namespace Logic_Circuit_Designer
                 {
                     // Height and Width are passed in swapped order; for square pcts the result is
                     // the same.
-                    g.FillRectangle(new SolidBrush(Color.Red), new Rectangle(p.Left + pct.Left, p.Top + pct.Top, pct.Height, pct.Width));
+                    g.FillRectangle(Brushes.Red, new Rectangle(p.Left + pct.Left, p.Top + pct.Top, pct.Height, pct.Width));
                 }
             }
         }

@@ -22,11 +22,11 @@ namespace Logic_Circuit_Designer
 			lm.Clear(Color.White);
 		
 			for (int i = 1; i <= n; i++)
-				lm.DrawLine(new Pen(Color.Black), new Point(0, 2 * i * 6 - 3), new Point(10, 2 * i * 6 - 3));
+				lm.DrawLine(Pens.Black, new Point(0, 2 * i * 6 - 3), new Point(10, 2 * i * 6 - 3));
 				
 			// The output line runs to x=60, past the 50-pixel width, so it is clipped at the right
 			// edge and always reaches the border.
-			lm.DrawLine(new Pen(Color.Black), new Point(35, h / 2), new Point(60, h / 2));
+			lm.DrawLine(Pens.Black, new Point(35, h / 2), new Point(60, h / 2));
 			Pen p = new Pen(Color.Black);
 			// The ellipse is centred at x=10 with half-width 25, and the -90 to 90 sweep draws
 			// only its right half, so the curved back spans x=10 to 35 and meets the output lead
@@ -37,6 +37,7 @@ namespace Logic_Circuit_Designer
 			lm.DrawLine(p,new Point(10,0),new Point(10,h-1));
 			lm.DrawArc(p, arcRect, startAngle, sweepAngle);
 		
+			lm.Dispose(); p.Dispose();
 			return bp;
 			
 		}//end Draw_AND
@@ -53,9 +54,9 @@ namespace Logic_Circuit_Designer
 			lm.Clear(Color.White);
 			
 			for (int i = 1; i <= n; i++)
-				lm.DrawLine(new Pen(Color.Black), new Point(0, 2 * i * 6 - 3), new Point(10, 2 * i * 6 - 3));
+				lm.DrawLine(Pens.Black, new Point(0, 2 * i * 6 - 3), new Point(10, 2 * i * 6 - 3));
 				
-			lm.DrawLine(new Pen(Color.Black), new Point(35, h / 2), new Point(60, h / 2));
+			lm.DrawLine(Pens.Black, new Point(35, h / 2), new Point(60, h / 2));
 			
 			Pen p = new Pen(Color.Black);
 			
@@ -70,6 +71,7 @@ namespace Logic_Circuit_Designer
 			startAngle = -90;	sweepAngle = 180;
 			lm.DrawArc(p, arcRect2, startAngle, sweepAngle);
 
+			lm.Dispose(); p.Dispose();
 			return bp;
 			
 		}//end Draw_OR
@@ -88,9 +90,9 @@ namespace Logic_Circuit_Designer
 			lm.Clear(Color.White);
 			
 			for (int i = 1; i <= n; i++)
-				lm.DrawLine(new Pen(Color.Black), new Point(0, 2 * i * 6 - 3), new Point(10, 2 * i * 6 - 3));
+				lm.DrawLine(Pens.Black, new Point(0, 2 * i * 6 - 3), new Point(10, 2 * i * 6 - 3));
 				
-			lm.DrawLine(new Pen(Color.Black), new Point(35, h / 2), new Point(60, h / 2));
+			lm.DrawLine(Pens.Black, new Point(35, h / 2), new Point(60, h / 2));
 			
 			Pen p = new Pen(Color.Black);
 			
@@ -106,6 +108,7 @@ namespace Logic_Circuit_Designer
 			startAngle = -90;	sweepAngle = 180;
 			lm.DrawArc(p, arcRect2, startAngle, sweepAngle);
  
+			lm.Dispose(); p.Dispose();
 			return bp;
 			
 		}//end Draw_XOR
@@ -123,9 +126,9 @@ namespace Logic_Circuit_Designer
 		
 			lm.Clear(Color.White);
 		
-			lm.DrawLine(new Pen(Color.Black), new Point(0, h/2), new Point(10, h/2));
+			lm.DrawLine(Pens.Black, new Point(0, h/2), new Point(10, h/2));
 				
-			lm.DrawLine(new Pen(Color.Black), new Point(35, h / 2), new Point(60, h / 2));
+			lm.DrawLine(Pens.Black, new Point(35, h / 2), new Point(60, h / 2));
 			Pen p = new Pen(Color.Black);
 			
 			Point[] pnc = new Point[3];
@@ -137,6 +140,7 @@ namespace Logic_Circuit_Designer
 			pnc[2].X = w-10; pnc[2].Y = h/2;
 			lm.DrawPolygon(p,pnc);
  
+			lm.Dispose(); p.Dispose();
 			return bp;
 			
 		}//end Draw_NOT
@@ -155,9 +159,9 @@ namespace Logic_Circuit_Designer
 			lm.Clear(Color.White);
 			
 			for (int i = 1; i <= n; i++)
-				lm.DrawLine(new Pen(Color.Black), new Point(0, 2 * i * 6 - 3), new Point(10, 2 * i * 6 - 3));
+				lm.DrawLine(Pens.Black, new Point(0, 2 * i * 6 - 3), new Point(10, 2 * i * 6 - 3));
 				
-			lm.DrawLine(new Pen(Color.Black), new Point(40, h / 2), new Point(60, h / 2));
+			lm.DrawLine(Pens.Black, new Point(40, h / 2), new Point(60, h / 2));
 			
 			Pen p = new Pen(Color.Black);
 			lm.DrawLine(p,new Point(10,0),new Point(10,h-1));
@@ -168,6 +172,7 @@ namespace Logic_Circuit_Designer
 			
 			lm.DrawEllipse(p,new Rectangle(w-14,h/2-2,4,4));
 		
+			lm.Dispose(); p.Dispose();
 			return bp;
 			
 		}//end Draw_NAND
@@ -182,9 +187,9 @@ namespace Logic_Circuit_Designer
 			lm.Clear(Color.White);
 			
 			for (int i = 1; i <= n; i++)
-				lm.DrawLine(new Pen(Color.Black), new Point(0, 2 * i * 6 - 3), new Point(13, 2 * i * 6 - 3));
+				lm.DrawLine(Pens.Black, new Point(0, 2 * i * 6 - 3), new Point(13, 2 * i * 6 - 3));
 				
-			lm.DrawLine(new Pen(Color.Black), new Point(40, h / 2), new Point(60, h / 2));
+			lm.DrawLine(Pens.Black, new Point(40, h / 2), new Point(60, h / 2));
 			
 			Pen p = new Pen(Color.Black);
 			
@@ -199,6 +204,7 @@ namespace Logic_Circuit_Designer
 			
 			lm.DrawEllipse(p,new Rectangle(w-14,h/2-2,4,4));
  
+			lm.Dispose(); p.Dispose();
 			return bp;
 			
 		}//end Draw_NOR
@@ -216,9 +222,9 @@ namespace Logic_Circuit_Designer
 			lm.Clear(Color.White);
 			
 			for (int i = 1; i <= n; i++)
-				lm.DrawLine(new Pen(Color.Black), new Point(0, 2 * i * 6 - 3), new Point(10, 2 * i * 6 - 3));
+				lm.DrawLine(Pens.Black, new Point(0, 2 * i * 6 - 3), new Point(10, 2 * i * 6 - 3));
 				
-			lm.DrawLine(new Pen(Color.Black), new Point(40, h / 2), new Point(60, h / 2));
+			lm.DrawLine(Pens.Black, new Point(40, h / 2), new Point(60, h / 2));
 			
 			Pen p = new Pen(Color.Black);
 			
@@ -237,6 +243,7 @@ namespace Logic_Circuit_Designer
 			
 			lm.DrawEllipse(p,new Rectangle(w-14,h/2-2,4,4));
  
+			lm.Dispose(); p.Dispose();
 			return bp;
 			
 		}//end Draw_NXOR
@@ -269,7 +276,7 @@ namespace Logic_Circuit_Designer
 			Pen p2 = new Pen(Color.Black);
 			Pen p3 = new Pen(Color.SandyBrown);
 			
-			lm.FillPolygon(new SolidBrush(Color.Firebrick),pnc);
+			lm.FillPolygon(Brushes.Firebrick,pnc);
 			lm.DrawRectangle(p,x,y+20,30,20);
 			lm.DrawLine(p1,new Point(x,y+20),new Point(x+15,y+10));
 			lm.DrawPolygon(p,pnc);
@@ -279,8 +286,9 @@ namespace Logic_Circuit_Designer
 			// The off bar sits at y, 4 pixels higher than the on bar, so switching moves the bar
 			// as well as changing its colour.
 			lm.DrawRectangle(p3,new Rectangle(x+14,y,15,4));
-			lm.FillRectangle(new SolidBrush(Color.SandyBrown),new Rectangle(x+14,y,15,4));
+			lm.FillRectangle(Brushes.SandyBrown,new Rectangle(x+14,y,15,4));
  
+			lm.Dispose(); p.Dispose(); p1.Dispose(); p2.Dispose(); p3.Dispose();
 			return bp;
 			
 		}//end Draw_BUT_OFF
@@ -307,7 +315,7 @@ namespace Logic_Circuit_Designer
 			Pen p3 = new Pen(Color.Blue);
 			
 			
-			lm.FillPolygon(new SolidBrush(Color.Firebrick),pnc);
+			lm.FillPolygon(Brushes.Firebrick,pnc);
 			lm.DrawRectangle(p,x,y+20,30,20);
 			lm.DrawLine(p1,new Point(x,y+20),new Point(x+15,y+10));
 			lm.DrawPolygon(p,pnc);
@@ -315,9 +323,10 @@ namespace Logic_Circuit_Designer
 			lm.DrawLine(p2,new Point(x+40,y+30),new Point(x+55,y+30));
 			lm.DrawLine(p2,new Point(x+21,y+16),new Point(x+21,y+5));
 			lm.DrawRectangle(p3,new Rectangle(x+14,y+4,15,4));
-			lm.FillRectangle(new SolidBrush(Color.Blue),new Rectangle(x+14,y+4,15,4));
+			lm.FillRectangle(Brushes.Blue,new Rectangle(x+14,y+4,15,4));
 			
 		
+			lm.Dispose(); p.Dispose(); p1.Dispose(); p2.Dispose(); p3.Dispose();
 			return bp;
 			
 		}//end Draw_BUT_ON
@@ -337,10 +346,11 @@ namespace Logic_Circuit_Designer
 			lm.Clear(Color.White);
 			
 			int x=0,y=0;
-			lm.DrawRectangle(new Pen(new SolidBrush(Color.Firebrick)),new Rectangle(x+15,y,55,20));
-			lm.FillRectangle(new SolidBrush(Color.Firebrick),new Rectangle(x+15,y,55,20));
-			lm.DrawLine(new Pen(new SolidBrush(Color.Black)),new Point(x,y+10),new Point(x+15,y+10));
+			lm.DrawRectangle(Pens.Firebrick,new Rectangle(x+15,y,55,20));
+			lm.FillRectangle(Brushes.Firebrick,new Rectangle(x+15,y,55,20));
+			lm.DrawLine(Pens.Black,new Point(x,y+10),new Point(x+15,y+10));
  
+			lm.Dispose();
 			return bp;
 			
 		}//end Draw_LED_OFF
@@ -356,11 +366,12 @@ namespace Logic_Circuit_Designer
 			
 			int x=0,y=0;
 			
-			lm.DrawRectangle(new Pen(new SolidBrush(Color.Firebrick)),new Rectangle(x+15,y,55,20));
-			lm.FillRectangle(new SolidBrush(Color.Green),new Rectangle(x+15,y,55,20));
-			lm.DrawLine(new Pen(new SolidBrush(Color.Black)),new Point(x,y+10),new Point(x+15,y+10));
+			lm.DrawRectangle(Pens.Firebrick,new Rectangle(x+15,y,55,20));
+			lm.FillRectangle(Brushes.Green,new Rectangle(x+15,y,55,20));
+			lm.DrawLine(Pens.Black,new Point(x,y+10),new Point(x+15,y+10));
 
  
+			lm.Dispose();
 			return bp;
 			
 		}//end Draw_LED_ON
@@ -443,6 +454,7 @@ namespace Logic_Circuit_Designer
 			lm.DrawLine(b?pON:pOFF,x+29,y+6,x+29,y+27);
 			lm.DrawLine(c?pON:pOFF,x+29,y+27,x+29,y+48);
 			
+			lm.Dispose(); p.Dispose(); pOFF.Dispose(); pON.Dispose();
 			return bp;
 			
 		}//end Draw_SSD
@@ -538,6 +550,7 @@ namespace Logic_Circuit_Designer
 			lm.DrawLine(b?pON:pOFF,x+29,y+6,x+29,y+27);
 			lm.DrawLine(c?pON:pOFF,x+29,y+27,x+29,y+48);
 			
+			lm.Dispose(); p.Dispose(); pOFF.Dispose(); pON.Dispose(); pn.Dispose();
 			return bp;
 			
 		}//end Draw_INP
@@ -571,7 +584,9 @@ namespace Logic_Circuit_Designer
 			
 			lm.DrawPolygon(p,pnc);
 			
-			lm.DrawString(n.ToString(),new System.Drawing.Font("Arial",8,FontStyle.Bold),new SolidBrush(Color.White),new PointF(8,6));
+			Font f = new System.Drawing.Font("Arial",8,FontStyle.Bold);
+			lm.DrawString(n.ToString(),f,Brushes.White,new PointF(8,6));
+			lm.Dispose(); p.Dispose(); f.Dispose();
 			return bp;
 			
 		

@@ -541,7 +541,9 @@ namespace Logic_Circuit_Designer
 
                         bmp_sel = d.Draw_SSD(x ? n : 0);
                         bmp_notsel = d.Draw_SSD(x ? n : 0);
-                        Graphics.FromImage(bmp_sel).DrawRectangle(new Pen(Color.Blue, 2), new Rectangle(1, 1, bmp_sel.Width - 2, bmp_sel.Height - 2));
+                        using (Graphics gs = Graphics.FromImage(bmp_sel))
+                        using (Pen blue = new Pen(Color.Blue, 2))
+                            gs.DrawRectangle(blue, new Rectangle(1, 1, bmp_sel.Width - 2, bmp_sel.Height - 2));
 
                         BackgroundImage = bmp_notsel;
 

@@ -47,6 +47,7 @@ namespace Logic_Circuit_Designer {
                 g.DrawLine(p, x0, my, x1, my);
                 g.DrawLine(p, x1, my, x1, y1);
             }
+            p.Dispose();
         }
         /// <summary>
         /// Uses the same geometry as Draw, so both must change together; a hit needs an exact pixel
