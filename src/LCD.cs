@@ -240,7 +240,9 @@ namespace Logic_Circuit_Designer
         void ExportImage(ControlCircuit c)
         {
             string file = Ask(new SaveFileDialog(), "PNG images(*.png)|*.png");
-            if (file != null) Picture(c).Save(file, System.Drawing.Imaging.ImageFormat.Png);
+            if (file != null)
+                using (Bitmap b = Picture(c))
+                    b.Save(file, System.Drawing.Imaging.ImageFormat.Png);
         }
 
         internal static Bitmap Picture(ControlCircuit c)
