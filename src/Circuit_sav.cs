@@ -28,9 +28,9 @@ namespace Logic_Circuit_Designer {
             a.x = p.Left;
             a.y = p.Top;
             a.tip = p.tip;
-            // Type 13 keeps its own intrari value; other types derive it from their point list,
+            // CLK keeps its own intrari value; other types derive it from their point list,
             // minus one (a gate with 3 points stores 2).
-            if (p.tip == 13)
+            if (p.tip == (int)Tipuri.CLK)
                 a.intrari = p.intrari;
             else
                 a.intrari = p.Pctlist.Count - 1;

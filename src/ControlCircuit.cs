@@ -326,12 +326,12 @@ namespace Logic_Circuit_Designer
             prt1.Top = y;
             prt1.Nume = name;
             prt1.Resetbmps(true);
-            // Type 10 gates load their contents from the file named by name; if that leaves the
-            // type at 14, the call returns false, but the gate is still added.
-            if (tip == 10)
+            // MOD gates load their contents from the file named by name; if that leaves the
+            // type at NUL, the call returns false, but the gate is still added.
+            if (tip == (int)Tipuri.MOD)
             {
                 prt1.LoadMod(name);
-                if (prt1.tip == 14)
+                if (prt1.tip == (int)Tipuri.NUL)
                 { good = false; }
             }
 
@@ -384,8 +384,8 @@ namespace Logic_Circuit_Designer
             }
             foreach (Poarta p in selectedgates)
             {
-                // Type 13 gates own a timer in t that is released on removal.
-                if (p.tip == 13) p.t.Dispose();
+                // CLK gates own a timer in t that is released on removal.
+                if (p.tip == (int)Tipuri.CLK) p.t.Dispose();
                 Gatelist.Remove(p);
                 this.Controls.Remove(p);
             }
@@ -396,7 +396,7 @@ namespace Logic_Circuit_Designer
         {
             foreach (Poarta p in Gatelist)
             {
-                if (p.tip == 13) p.t.Dispose();
+                if (p.tip == (int)Tipuri.CLK) p.t.Dispose();
                 p.Dispose();
             }
             Gatelist.Clear();
@@ -480,7 +480,7 @@ namespace Logic_Circuit_Designer
         }
         /// <summary>
         /// Copies the value of each invalid pct to every pct it is wired to, marks those targets
-        /// invalid so they pass it on in turn, and marks the source valid. Type 8 targets are never
+        /// invalid so they pass it on in turn, and marks the source valid. BUT targets are never
         /// overwritten.
         /// </summary>
         public bool dulegaturamaideparte(Poarta prt)
@@ -493,13 +493,13 @@ namespace Logic_Circuit_Designer
                     List<legatura> ll = GetLegList(pct);
                     foreach (legatura l1 in ll)
                     {
-                        if (l1.e.Val != l1.s.Val && ((Poarta)l1.e.Parent).tip != 8)
+                        if (l1.e.Val != l1.s.Val && ((Poarta)l1.e.Parent).tip != (int)Tipuri.BUT)
                         {
                             l1.e.Val = l1.s.Val;
                             l1.e.Valid = false;
-                            // Changes between two type 10 gates on pcts with Left above 0 do not
+                            // Changes between two MOD gates on pcts with Left above 0 do not
                             // count toward the return value.
-                            if (!(prt.tip == 10 && pct.Left > 0 && ((Poarta)l1.e.Parent).tip == 10 && l1.e.Left > 0))
+                            if (!(prt.tip == (int)Tipuri.MOD && pct.Left > 0 && ((Poarta)l1.e.Parent).tip == (int)Tipuri.MOD && l1.e.Left > 0))
                                 didsomething = true;
                         }
                     }
@@ -867,12 +867,12 @@ namespace Logic_Circuit_Designer
             string s = "";
             foreach (Poarta p in Gatelist)
             {
-                if (p.tip == 8 || p.tip == 13)
+                if (p.tip == (int)Tipuri.BUT || p.tip == (int)Tipuri.CLK)
                 {
                     nrin++;
                     inputs.Add(p);
                 }
-                if (p.tip == 9)
+                if (p.tip == (int)Tipuri.LED)
                 {
                     nrout++;
                     outputs.Add(p);
@@ -889,7 +889,7 @@ namespace Logic_Circuit_Designer
             {
                 s += (i + 1).ToString() + ") ";
                 string tmp;
-                if (inputs[i].tip == 13) tmp = "(Clock)";
+                if (inputs[i].tip == (int)Tipuri.CLK) tmp = "(Clock)";
                 else
                     if (inputs[i].Nume == "") tmp = "(Unnamed)";
                     else tmp = inputs[i].Nume;

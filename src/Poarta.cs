@@ -12,11 +12,11 @@ namespace Logic_Circuit_Designer
         public int tip;
         public bool Sel = false;
         /// <summary>
-        /// Buttons and LEDs (tip 8, 9) keep ON and OFF images, so the image depends on both
+        /// Buttons and LEDs (BUT, LED) keep ON and OFF images, so the image depends on both
         /// selection and pin 0. Every other type has only the two selection images. The body runs
         /// only when the value really changes.
         /// </summary>
-        public bool Selected { get { return Sel; } set { if (Sel != value) { Sel = value; if (tip == 8 || tip == 9) { if (Pctlist[0].Val) { if (Sel) BackgroundImage = bmp_sel_ON; else BackgroundImage = bmp_notsel_ON; } else { if (Sel) BackgroundImage = bmp_sel; else BackgroundImage = bmp_notsel; } } else { if (Sel) BackgroundImage = bmp_sel; else BackgroundImage = bmp_notsel; } } } }
+        public bool Selected { get { return Sel; } set { if (Sel != value) { Sel = value; if (tip == (int)Tipuri.BUT || tip == (int)Tipuri.LED) { if (Pctlist[0].Val) { if (Sel) BackgroundImage = bmp_sel_ON; else BackgroundImage = bmp_notsel_ON; } else { if (Sel) BackgroundImage = bmp_sel; else BackgroundImage = bmp_notsel; } } else { if (Sel) BackgroundImage = bmp_sel; else BackgroundImage = bmp_notsel; } } } }
         public int intrari;
         public int index;
         public Timer t;
@@ -28,7 +28,7 @@ namespace Logic_Circuit_Designer
             switch (tip)
             {
                 // AND
-                case 1:
+                case (int)Tipuri.AND:
                     {
                         bool b = true;
                         // Starts from true, so a gate whose only pin is the output evaluates to
@@ -47,7 +47,7 @@ namespace Logic_Circuit_Designer
                         break;
                     }
                 // OR
-                case 2:
+                case (int)Tipuri.OR:
                     {
                         bool b = false;
                         for (int i = 0; i < Pctlist.Count - 1; i++)
@@ -60,7 +60,7 @@ namespace Logic_Circuit_Designer
                         break;
                     }
                 // NAND
-                case 3:
+                case (int)Tipuri.NAND:
                     {
                         bool b = true;
                         for (int i = 0; i < Pctlist.Count - 1; i++)
@@ -75,7 +75,7 @@ namespace Logic_Circuit_Designer
                         break;
                     }
                 // NOR
-                case 4:
+                case (int)Tipuri.NOR:
                     {
                         bool b = false;
                         for (int i = 0; i < Pctlist.Count - 1; i++)
@@ -90,11 +90,11 @@ namespace Logic_Circuit_Designer
                         break;
                     }
                 // NOT
-                case 5:
+                case (int)Tipuri.NOT:
                     {
                         bool b;
                         // NOT has exactly one input at index 0 and its output at index 1, because
-                        // the constructor forces n = 1 for tip 5.
+                        // the constructor forces n = 1 for NOT.
                         b = !Pctlist[0].Val;
 
                         if (b != Pctlist[1].Val)
@@ -105,7 +105,7 @@ namespace Logic_Circuit_Designer
                         break;
                     }
                 // XOR
-                case 6:
+                case (int)Tipuri.XOR:
                     {
                         bool b = false;
                         for (int i = 0; i < Pctlist.Count - 1; i++)
@@ -119,7 +119,7 @@ namespace Logic_Circuit_Designer
                         break;
                     }
                 // NXOR
-                case 7:
+                case (int)Tipuri.NXOR:
                     {
                         bool b = false;
                         for (int i = 0; i < Pctlist.Count - 1; i++)
@@ -133,22 +133,22 @@ namespace Logic_Circuit_Designer
                         }
                         break;
                     }
-                case 8: // Button - no input!!!
+                case (int)Tipuri.BUT: // Button - no input!!!
                     break;
-                case 9: // LED
+                case (int)Tipuri.LED: // LED
                     if (Pctlist[0].Val)
                         BackgroundImage = bmp_notsel_ON;
                     else
                         BackgroundImage = bmp_notsel;
                     break;
-                case 10: // Circuit
+                case (int)Tipuri.MOD: // Circuit
                     // z walks the sub-circuit's pins in the order of cc.Gatelist: every button
-                    // (tip 8) and every LED (tip 9) takes one slot, so buttons and LEDs share one
+                    // and every LED takes one slot, so buttons and LEDs share one
                     // index space. This must match the order LoadMod used when it added the pins.
                     int z = 0;
                     foreach (Poarta i in cc.Gatelist)
                     {
-                        if (i.tip == 8)
+                        if (i.tip == (int)Tipuri.BUT)
                         {
                             // The pin is marked invalid only when the value changes, but the value
                             // is copied every time.
@@ -157,7 +157,7 @@ namespace Logic_Circuit_Designer
                             i.Pctlist[0].Val = Pctlist[z].Val;
                             z++;
                         }
-                        if (i.tip == 9)
+                        if (i.tip == (int)Tipuri.LED)
                             z++;
                     }
                     // The inner circuit is re-evaluated between copying the inputs in and reading
@@ -167,9 +167,9 @@ namespace Logic_Circuit_Designer
                     z = 0;
                     foreach (Poarta i in cc.Gatelist)
                     {
-                        if (i.tip == 8)
+                        if (i.tip == (int)Tipuri.BUT)
                             z++;
-                        if (i.tip == 9)
+                        if (i.tip == (int)Tipuri.LED)
                         {
                             // An output pin changes, and is marked invalid, only when the inner
                             // LED differs. This keeps an unchanged sub-circuit from triggering
@@ -185,7 +185,7 @@ namespace Logic_Circuit_Designer
                     break;
                 // A seven-segment display only redraws from its four input pins; it drives no
                 // outputs.
-                case 11:
+                case (int)Tipuri.SSD:
                     Resetbmps(true);
                     BackgroundImage = bmp_notsel;
                     break;
@@ -196,14 +196,14 @@ namespace Logic_Circuit_Designer
 
         /// <summary>
         /// x and y are click coordinates inside the control; the plus and minus rectangles below
-        /// are hit-tested against them. The values -1, -1 for a sub-circuit (tip 10) ask the parent
+        /// are hit-tested against them. The values -1, -1 for a sub-circuit (MOD) ask the parent
         /// to re-evaluate.
         /// </summary>
         public void Toggle(int x, int y)
         {
-            if (tip == 10 && x == -1 && y == -1)
+            if (tip == (int)Tipuri.MOD && x == -1 && y == -1)
                 ((ControlCircuit)Parent).Rethink(true);
-            if (tip == 8)
+            if (tip == (int)Tipuri.BUT)
             {
                 Pctlist[0].Val = !Pctlist[0].Val;
                 Pctlist[0].Valid = false;
@@ -224,7 +224,7 @@ namespace Logic_Circuit_Designer
                 }
                 ((ControlCircuit)Parent).Rethink(false);
             }
-            if (tip == 12)
+            if (tip == (int)Tipuri.INP)
             {
                 Rectangle plus = new Rectangle(2, 18, 6, 6);
                 Rectangle minus = new Rectangle(2, 30, 6, 6);
@@ -275,7 +275,7 @@ namespace Logic_Circuit_Designer
                 }
             }
 
-            if (tip == 13)
+            if (tip == (int)Tipuri.CLK)
             {
                 Rectangle plus = new Rectangle(22, 6, 6, 6);
                 Rectangle minus = new Rectangle(22, 18, 6, 6);
@@ -318,15 +318,15 @@ namespace Logic_Circuit_Designer
         public Poarta(int Tip, int n)
         {
             Pctlist = new List<Pct>();
-            if (Tip == 5)
+            if (Tip == (int)Tipuri.NOT)
                 n = 1;
-            if (Tip == 8 || Tip == 9)
+            if (Tip == (int)Tipuri.BUT || Tip == (int)Tipuri.LED)
                 n = 0;
-            if (Tip == 11 || Tip == 12)
+            if (Tip == (int)Tipuri.SSD || Tip == (int)Tipuri.INP)
                 n = 4;
             tip = Tip;
             intrari = n;
-            if (tip == 13)
+            if (tip == (int)Tipuri.CLK)
                 n = 0;
 
             // -3 marks "nothing drawn yet", so the first Resetbmps for a display or input always
@@ -339,15 +339,15 @@ namespace Logic_Circuit_Designer
             // Resetbmps drew.
             Size = bmp_sel.Size;
 
-            if (tip != 10)
+            if (tip != (int)Tipuri.MOD)
             {
-                if (tip != 12)
+                if (tip != (int)Tipuri.INP)
                 {
                     for (int i = 0; i < n; i++)
                     {
                         // Input pins sit on the left edge, 12 pixels apart, starting at y = 6 (6,
                         // 18, 30, ...). The single input of NOT is centred vertically instead.
-                        Pct p = new Pct(0, (Tip == 5) ? (Height / 2 - 3) : 6 * (2 * i + 1));
+                        Pct p = new Pct(0, (Tip == (int)Tipuri.NOT) ? (Height / 2 - 3) : 6 * (2 * i + 1));
                         p.leftexit = true;
                         Pctlist.Add(p);
                         Controls.Add(p);
@@ -355,7 +355,7 @@ namespace Logic_Circuit_Designer
                 }
                 for (int i = 0; i < n; i++)
                 {
-                    if (tip == 12)
+                    if (tip == (int)Tipuri.INP)
                     {
                         // The 4-bit input gets its four pins on the right edge as outputs, using
                         // the same 12-pixel spacing.
@@ -366,7 +366,7 @@ namespace Logic_Circuit_Designer
                     }
                 }
 
-                if (Tip == 13)
+                if (Tip == (int)Tipuri.CLK)
                 {
                     t = new Timer();
                     // The interval is given in seconds by n, with a minimum of one second: n = 3
@@ -376,7 +376,7 @@ namespace Logic_Circuit_Designer
                     t.Enabled = true;
                 }
 
-                if (Tip == 8)
+                if (Tip == (int)Tipuri.BUT)
                 {
                     Pct p = new Pct(Width - 6, Height / 2 + 5);
                     p.leftexit = false;
@@ -385,7 +385,7 @@ namespace Logic_Circuit_Designer
 
                     Selected = true;
                 }
-                else if (Tip == 9)
+                else if (Tip == (int)Tipuri.LED)
                 {
                     Pct p = new Pct(0, Height / 2 - 3);
                     p.leftexit = false;
@@ -394,7 +394,7 @@ namespace Logic_Circuit_Designer
 
                     Selected = true;
                 }
-                else if (Tip != 8 && Tip != 9 && Tip != 11 && Tip != 12)
+                else if (Tip != (int)Tipuri.BUT && Tip != (int)Tipuri.LED && Tip != (int)Tipuri.SSD && Tip != (int)Tipuri.INP)
                 {
                     Pct p = new Pct(Width - 6, Height / 2 - 3);
                     p.leftexit = false;
@@ -418,42 +418,42 @@ namespace Logic_Circuit_Designer
 
             switch (tip)
             {
-                case 1:
+                case (int)Tipuri.AND:
                     bmp_sel = d.Draw_AND(z);
                     bmp_notsel = d.Draw_AND(z);
                     Graphics.FromImage(bmp_sel).DrawRectangle(new Pen(Color.Blue), new Rectangle(0, 0, bmp_sel.Width - 1, bmp_sel.Height - 1));
                     break;
-                case 2:
+                case (int)Tipuri.OR:
                     bmp_sel = d.Draw_OR(z);
                     bmp_notsel = d.Draw_OR(z);
                     Graphics.FromImage(bmp_sel).DrawRectangle(new Pen(Color.Blue), new Rectangle(0, 0, bmp_sel.Width - 1, bmp_sel.Height - 1));
                     break;
-                case 3:
+                case (int)Tipuri.NAND:
                     bmp_sel = d.Draw_NAND(z);
                     bmp_notsel = d.Draw_NAND(z);
                     Graphics.FromImage(bmp_sel).DrawRectangle(new Pen(Color.Blue), new Rectangle(0, 0, bmp_sel.Width - 1, bmp_sel.Height - 1));
                     break;
-                case 4:
+                case (int)Tipuri.NOR:
                     bmp_sel = d.Draw_NOR(z);
                     bmp_notsel = d.Draw_NOR(z);
                     Graphics.FromImage(bmp_sel).DrawRectangle(new Pen(Color.Blue), new Rectangle(0, 0, bmp_sel.Width - 1, bmp_sel.Height - 1));
                     break;
-                case 5:
+                case (int)Tipuri.NOT:
                     bmp_sel = d.Draw_NOT(z);
                     bmp_notsel = d.Draw_NOT(z);
                     Graphics.FromImage(bmp_sel).DrawRectangle(new Pen(Color.Blue), new Rectangle(0, 0, bmp_sel.Width - 1, bmp_sel.Height - 1));
                     break;
-                case 6:
+                case (int)Tipuri.XOR:
                     bmp_sel = d.Draw_XOR(z);
                     bmp_notsel = d.Draw_XOR(z);
                     Graphics.FromImage(bmp_sel).DrawRectangle(new Pen(Color.Blue), new Rectangle(0, 0, bmp_sel.Width - 1, bmp_sel.Height - 1));
                     break;
-                case 7:
+                case (int)Tipuri.NXOR:
                     bmp_sel = d.Draw_NXOR(z);
                     bmp_notsel = d.Draw_NXOR(z);
                     Graphics.FromImage(bmp_sel).DrawRectangle(new Pen(Color.Blue), new Rectangle(0, 0, bmp_sel.Width - 1, bmp_sel.Height - 1));
                     break;
-                case 8:
+                case (int)Tipuri.BUT:
                     bmp_sel = d.Draw_BUT_OFF();
                     bmp_notsel = d.Draw_BUT_OFF();
                     bmp_sel_ON = d.Draw_BUT_ON();
@@ -468,7 +468,7 @@ namespace Logic_Circuit_Designer
                     Graphics.FromImage(bmp_sel_ON).DrawString(Nume, new Font("Arial", 8, FontStyle.Bold), new SolidBrush(Color.White), new PointF(5, 25));
                     Graphics.FromImage(bmp_notsel_ON).DrawString(Nume, new Font("Arial", 8, FontStyle.Bold), new SolidBrush(Color.White), new PointF(5, 25));
                     break;
-                case 9:
+                case (int)Tipuri.LED:
                     bmp_sel = d.Draw_LED_OFF();
                     bmp_notsel = d.Draw_LED_OFF();
                     bmp_sel_ON = d.Draw_LED_ON();
@@ -482,7 +482,7 @@ namespace Logic_Circuit_Designer
                     Graphics.FromImage(bmp_sel_ON).DrawString(Nume, new Font("Arial", 8, FontStyle.Bold), new SolidBrush(Color.White), new PointF(15, 3));
                     Graphics.FromImage(bmp_notsel_ON).DrawString(Nume, new Font("Arial", 8, FontStyle.Bold), new SolidBrush(Color.White), new PointF(15, 3));
                     break;
-                case 10:
+                case (int)Tipuri.MOD:
                     {
                         bmp_sel = new Bitmap(Width, Height);
 
@@ -523,7 +523,7 @@ namespace Logic_Circuit_Designer
                         g.DrawRectangle(p2, r);
                         break;
                     }
-                case 11:
+                case (int)Tipuri.SSD:
                     {
                         int n=0;
                         if (x)
@@ -549,7 +549,7 @@ namespace Logic_Circuit_Designer
 
                         break;
                     }
-                case 12:
+                case (int)Tipuri.INP:
                     {
                         int n = 0;
                         if (x)
@@ -571,7 +571,7 @@ namespace Logic_Circuit_Designer
 
                         break;
                     }
-                case 13:
+                case (int)Tipuri.CLK:
                     if (x)
                     {
                         bmp_sel = d.Draw_CLK(t.Interval/1000);
@@ -611,13 +611,13 @@ namespace Logic_Circuit_Designer
         }
 
         /// <summary>
-        /// Only a sub-circuit (tip 10) loads a file. If the file is missing, it tries the Circuits
+        /// Only a sub-circuit (MOD) loads a file. If the file is missing, it tries the Circuits
         /// folder under Personal and then lets the user pick a file. If the user declines or
-        /// cancels, tip becomes 14, which the switch statements in Think and Resetbmps ignore.
+        /// cancels, tip becomes NUL, which the switch statements in Think and Resetbmps ignore.
         /// </summary>
         public void LoadMod(string FileName)
         {
-            if (tip == 10)
+            if (tip == (int)Tipuri.MOD)
             {
                 if (!File.Exists(FileName))
                 {
@@ -640,14 +640,14 @@ namespace Logic_Circuit_Designer
                             }
                             else
                             {
-                                tip = 14;
+                                tip = (int)Tipuri.NUL;
                                 od.Dispose();
                                 return;
                             }
                         }
                         else
                         {
-                            tip = 14;
+                            tip = (int)Tipuri.NUL;
                             return;
                         }
                 }
@@ -668,7 +668,7 @@ namespace Logic_Circuit_Designer
                 // Think relies on this same order to map inner buttons and LEDs to these pins.
                 foreach (Poarta p in cc.Gatelist)
                 {
-                    if (p.tip == 8)
+                    if (p.tip == (int)Tipuri.BUT)
                     {
                         Pct q = new Pct(0, 6 * (2 * z + 1));
                         q.leftexit = true;
@@ -679,7 +679,7 @@ namespace Logic_Circuit_Designer
                         x.DrawString(p.Nume, new Font("Arial", 6, FontStyle.Regular), new SolidBrush(Color.White), new PointF(6, 6 * (2 * z - 1) - 2));
                         y.DrawString(p.Nume, new Font("Arial", 6, FontStyle.Regular), new SolidBrush(Color.White), new PointF(6, 6 * (2 * z - 1) - 2));
                     }
-                    else if (p.tip == 9)
+                    else if (p.tip == (int)Tipuri.LED)
                     {
                         Pct q = new Pct(Width - 6, 6 * (2 * w + 1));
                         q.leftexit = false;
@@ -706,14 +706,14 @@ namespace Logic_Circuit_Designer
 
                 foreach (Poarta p in cc.Gatelist)
                 {
-                    if (p.tip == 8)
+                    if (p.tip == (int)Tipuri.BUT)
                     {
                         z++;
 
                         x.DrawString(p.Nume, new Font("Arial", 6, FontStyle.Regular), new SolidBrush(Color.White), new PointF(6, 6 * (2 * z - 1) - 2));
                         y.DrawString(p.Nume, new Font("Arial", 6, FontStyle.Regular), new SolidBrush(Color.White), new PointF(6, 6 * (2 * z - 1) - 2));
                     }
-                    else if (p.tip == 9)
+                    else if (p.tip == (int)Tipuri.LED)
                     {
                         w++;
 
