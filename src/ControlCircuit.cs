@@ -916,7 +916,7 @@ namespace Logic_Circuit_Designer
                     tabel[i, j] = (i & (1 << j)) > 0 ? 1 : 0;
                     // Marking each input invalid makes Rethink push the new value into the
                     // circuit.
-                    inputs[j].Pctlist[0].Val = ((i & (1 << j)) > 0 ? 1 : 0) > 0;
+                    inputs[j].Pctlist[0].Val = (i & (1 << j)) > 0;
                     inputs[j].Pctlist[0].Valid = false;
                 }
                 Rethink(false);

@@ -250,7 +250,7 @@ namespace Logic_Circuit_Designer
                         // Writes n back bit by bit to the same pins, in the same bit order as the
                         // read, and marks each pin invalid so the circuit propagates the new
                         // value.
-                        Pctlist[i].Val = (((n & (1 << i)) > 0) ? 1 : 0) == 1;
+                        Pctlist[i].Val = (n & (1 << i)) > 0;
                         Pctlist[i].Valid = false;
                     }
                     Resetbmps(true);
@@ -267,7 +267,7 @@ namespace Logic_Circuit_Designer
 
                     for (int i = 0; i < 4; i++)
                     {
-                        Pctlist[i].Val = (((n & (1 << i)) > 0) ? 1 : 0) == 1;
+                        Pctlist[i].Val = (n & (1 << i)) > 0;
                         Pctlist[i].Valid = false;
                     }
                     Resetbmps(true);
@@ -510,7 +510,7 @@ namespace Logic_Circuit_Designer
 
                         bmp_notsel = new Bitmap(Width, Height);
                         g = Graphics.FromImage(bmp_notsel);
-                        Graphics.FromImage(bmp_notsel).Clear(Color.Gray);
+                        g.Clear(Color.Gray);
                         if (Nume != "")
                         {
                             int i = Nume.LastIndexOf('\\');
@@ -731,14 +731,13 @@ namespace Logic_Circuit_Designer
         /// </summary>
         public static bool operator !(Poarta p)
         {
-            bool a = false;
             foreach (Pct t in p.Pctlist)
             {
                 if (!t.Valid)
                     return true;
             }
 
-            return a;
+            return false;
         }
     }
 }
