@@ -407,50 +407,49 @@ namespace Logic_Circuit_Designer
         }
 
         /// <summary>
-        /// Rebuilds the selected and unselected images. When x is true, it also reads the live pin
+        /// Rebuilds the selected and unselected images. When live is true, it also reads the pin
         /// values and ends by flipping Selected twice, so the BackgroundImage is reassigned and the
         /// selection is kept.
         /// </summary>
-        public void Resetbmps(bool x)
+        public void Resetbmps(bool live)
         {
-            int z = intrari;
             DrawGates d = new DrawGates();
 
             switch (tip)
             {
                 case (int)Tipuri.AND:
-                    bmp_sel = d.Draw_AND(z);
-                    bmp_notsel = d.Draw_AND(z);
+                    bmp_sel = d.Draw_AND(intrari);
+                    bmp_notsel = d.Draw_AND(intrari);
                     Graphics.FromImage(bmp_sel).DrawRectangle(new Pen(Color.Blue), new Rectangle(0, 0, bmp_sel.Width - 1, bmp_sel.Height - 1));
                     break;
                 case (int)Tipuri.OR:
-                    bmp_sel = d.Draw_OR(z);
-                    bmp_notsel = d.Draw_OR(z);
+                    bmp_sel = d.Draw_OR(intrari);
+                    bmp_notsel = d.Draw_OR(intrari);
                     Graphics.FromImage(bmp_sel).DrawRectangle(new Pen(Color.Blue), new Rectangle(0, 0, bmp_sel.Width - 1, bmp_sel.Height - 1));
                     break;
                 case (int)Tipuri.NAND:
-                    bmp_sel = d.Draw_NAND(z);
-                    bmp_notsel = d.Draw_NAND(z);
+                    bmp_sel = d.Draw_NAND(intrari);
+                    bmp_notsel = d.Draw_NAND(intrari);
                     Graphics.FromImage(bmp_sel).DrawRectangle(new Pen(Color.Blue), new Rectangle(0, 0, bmp_sel.Width - 1, bmp_sel.Height - 1));
                     break;
                 case (int)Tipuri.NOR:
-                    bmp_sel = d.Draw_NOR(z);
-                    bmp_notsel = d.Draw_NOR(z);
+                    bmp_sel = d.Draw_NOR(intrari);
+                    bmp_notsel = d.Draw_NOR(intrari);
                     Graphics.FromImage(bmp_sel).DrawRectangle(new Pen(Color.Blue), new Rectangle(0, 0, bmp_sel.Width - 1, bmp_sel.Height - 1));
                     break;
                 case (int)Tipuri.NOT:
-                    bmp_sel = d.Draw_NOT(z);
-                    bmp_notsel = d.Draw_NOT(z);
+                    bmp_sel = d.Draw_NOT(intrari);
+                    bmp_notsel = d.Draw_NOT(intrari);
                     Graphics.FromImage(bmp_sel).DrawRectangle(new Pen(Color.Blue), new Rectangle(0, 0, bmp_sel.Width - 1, bmp_sel.Height - 1));
                     break;
                 case (int)Tipuri.XOR:
-                    bmp_sel = d.Draw_XOR(z);
-                    bmp_notsel = d.Draw_XOR(z);
+                    bmp_sel = d.Draw_XOR(intrari);
+                    bmp_notsel = d.Draw_XOR(intrari);
                     Graphics.FromImage(bmp_sel).DrawRectangle(new Pen(Color.Blue), new Rectangle(0, 0, bmp_sel.Width - 1, bmp_sel.Height - 1));
                     break;
                 case (int)Tipuri.NXOR:
-                    bmp_sel = d.Draw_NXOR(z);
-                    bmp_notsel = d.Draw_NXOR(z);
+                    bmp_sel = d.Draw_NXOR(intrari);
+                    bmp_notsel = d.Draw_NXOR(intrari);
                     Graphics.FromImage(bmp_sel).DrawRectangle(new Pen(Color.Blue), new Rectangle(0, 0, bmp_sel.Width - 1, bmp_sel.Height - 1));
                     break;
                 case (int)Tipuri.BUT:
@@ -526,7 +525,7 @@ namespace Logic_Circuit_Designer
                 case (int)Tipuri.SSD:
                     {
                         int n=0;
-                        if (x)
+                        if (live)
                         {
                             for (int i = 0; i < 4; i++)
                                 n += (Pctlist[i].Val ? 1 : 0) * (1 << i);
@@ -539,8 +538,8 @@ namespace Logic_Circuit_Designer
 
                         ssdv = n;
 
-                        bmp_sel = d.Draw_SSD(x ? n : 0);
-                        bmp_notsel = d.Draw_SSD(x ? n : 0);
+                        bmp_sel = d.Draw_SSD(live ? n : 0);
+                        bmp_notsel = d.Draw_SSD(live ? n : 0);
                         using (Graphics gs = Graphics.FromImage(bmp_sel))
                         using (Pen blue = new Pen(Color.Blue, 2))
                             gs.DrawRectangle(blue, new Rectangle(1, 1, bmp_sel.Width - 2, bmp_sel.Height - 2));
@@ -552,7 +551,7 @@ namespace Logic_Circuit_Designer
                 case (int)Tipuri.INP:
                     {
                         int n = 0;
-                        if (x)
+                        if (live)
                         {
                             for (int i = 0; i < 4; i++)
                                 n += (Pctlist[i].Val ? 1 : 0) * (1 << i);
@@ -563,8 +562,8 @@ namespace Logic_Circuit_Designer
 
                         ssdv = n;
 
-                        bmp_sel = d.Draw_INP(x ? n : 0);
-                        bmp_notsel = d.Draw_INP(x ? n : 0);
+                        bmp_sel = d.Draw_INP(live ? n : 0);
+                        bmp_notsel = d.Draw_INP(live ? n : 0);
                         Graphics.FromImage(bmp_sel).DrawRectangle(new Pen(Color.Blue, 2), new Rectangle(1, 1, bmp_sel.Width - 2, bmp_sel.Height - 2));
 
                         BackgroundImage = bmp_notsel;
@@ -572,7 +571,7 @@ namespace Logic_Circuit_Designer
                         break;
                     }
                 case (int)Tipuri.CLK:
-                    if (x)
+                    if (live)
                     {
                         bmp_sel = d.Draw_CLK(t.Interval/1000);
                         bmp_notsel = d.Draw_CLK(t.Interval/1000);
@@ -589,7 +588,7 @@ namespace Logic_Circuit_Designer
 
             // Toggled twice because the Selected setter assigns BackgroundImage only on a
             // change: the new images are shown and the selection stays as it was.
-            if (x)
+            if (live)
             {
                 Selected = !Selected;
                 Selected = !Selected;
@@ -662,8 +661,8 @@ namespace Logic_Circuit_Designer
                 cc.LoadFromDisk(FileName);
                 int z=0;
                 int w=0;
-                Graphics x = Graphics.FromImage(bmp_sel);
-                Graphics y = Graphics.FromImage(bmp_notsel);
+                Graphics gsel = Graphics.FromImage(bmp_sel);
+                Graphics gnotsel = Graphics.FromImage(bmp_notsel);
                 // One left pin is added per button and one right pin per LED, in Gatelist order.
                 // Think relies on this same order to map inner buttons and LEDs to these pins.
                 foreach (Poarta p in cc.Gatelist)
@@ -676,8 +675,8 @@ namespace Logic_Circuit_Designer
                         Pctlist.Add(q);
                         Controls.Add(q);
 
-                        x.DrawString(p.Nume, new Font("Arial", 6, FontStyle.Regular), new SolidBrush(Color.White), new PointF(6, 6 * (2 * z - 1) - 2));
-                        y.DrawString(p.Nume, new Font("Arial", 6, FontStyle.Regular), new SolidBrush(Color.White), new PointF(6, 6 * (2 * z - 1) - 2));
+                        gsel.DrawString(p.Nume, new Font("Arial", 6, FontStyle.Regular), new SolidBrush(Color.White), new PointF(6, 6 * (2 * z - 1) - 2));
+                        gnotsel.DrawString(p.Nume, new Font("Arial", 6, FontStyle.Regular), new SolidBrush(Color.White), new PointF(6, 6 * (2 * z - 1) - 2));
                     }
                     else if (p.tip == (int)Tipuri.LED)
                     {
@@ -687,8 +686,8 @@ namespace Logic_Circuit_Designer
                         Pctlist.Add(q);
                         Controls.Add(q);
 
-                        x.DrawString(p.Nume, new Font("Arial", 6, FontStyle.Regular), new SolidBrush(Color.White), new PointF(Width - 20, 6 * (2 * w - 1) - 2));
-                        y.DrawString(p.Nume, new Font("Arial", 6, FontStyle.Regular), new SolidBrush(Color.White), new PointF(Width - 20, 6 * (2 * w - 1) - 2));
+                        gsel.DrawString(p.Nume, new Font("Arial", 6, FontStyle.Regular), new SolidBrush(Color.White), new PointF(Width - 20, 6 * (2 * w - 1) - 2));
+                        gnotsel.DrawString(p.Nume, new Font("Arial", 6, FontStyle.Regular), new SolidBrush(Color.White), new PointF(Width - 20, 6 * (2 * w - 1) - 2));
 
                     }
                 }
@@ -701,8 +700,8 @@ namespace Logic_Circuit_Designer
 
                 z = 0;
                 w = 0;
-                x = Graphics.FromImage(bmp_sel);
-                y = Graphics.FromImage(bmp_notsel);
+                gsel = Graphics.FromImage(bmp_sel);
+                gnotsel = Graphics.FromImage(bmp_notsel);
 
                 foreach (Poarta p in cc.Gatelist)
                 {
@@ -710,15 +709,15 @@ namespace Logic_Circuit_Designer
                     {
                         z++;
 
-                        x.DrawString(p.Nume, new Font("Arial", 6, FontStyle.Regular), new SolidBrush(Color.White), new PointF(6, 6 * (2 * z - 1) - 2));
-                        y.DrawString(p.Nume, new Font("Arial", 6, FontStyle.Regular), new SolidBrush(Color.White), new PointF(6, 6 * (2 * z - 1) - 2));
+                        gsel.DrawString(p.Nume, new Font("Arial", 6, FontStyle.Regular), new SolidBrush(Color.White), new PointF(6, 6 * (2 * z - 1) - 2));
+                        gnotsel.DrawString(p.Nume, new Font("Arial", 6, FontStyle.Regular), new SolidBrush(Color.White), new PointF(6, 6 * (2 * z - 1) - 2));
                     }
                     else if (p.tip == (int)Tipuri.LED)
                     {
                         w++;
 
-                        x.DrawString(p.Nume, new Font("Arial", 6, FontStyle.Regular), new SolidBrush(Color.White), new PointF(Width - 20, 6 * (2 * w - 1) - 2));
-                        y.DrawString(p.Nume, new Font("Arial", 6, FontStyle.Regular), new SolidBrush(Color.White), new PointF(Width - 20, 6 * (2 * w - 1) - 2));
+                        gsel.DrawString(p.Nume, new Font("Arial", 6, FontStyle.Regular), new SolidBrush(Color.White), new PointF(Width - 20, 6 * (2 * w - 1) - 2));
+                        gnotsel.DrawString(p.Nume, new Font("Arial", 6, FontStyle.Regular), new SolidBrush(Color.White), new PointF(Width - 20, 6 * (2 * w - 1) - 2));
                     }
                 }
 
